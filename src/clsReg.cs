@@ -642,10 +642,10 @@ namespace CryptoRegLib
 
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F1", objCrypto.Criptography(_strUserName, _intPasswordCode.ToString().Trim()));
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F2", objCrypto.Criptography(_strCompanyName, _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(Conversions.ToString(objCrypto.EncodeName(_strUserName, 0L)), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngSerialNumber.ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngRegistrationCode.ToString(), 1), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(ConvertToLetters(Conversions.ToString(EncodeStringToNumber(_strUserName, 0L))), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(ConvertToLetters(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(ConvertToLetters(" " + _lngSerialNumber.ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(ConvertToLetters(" " + _lngRegistrationCode.ToString()), _intPasswordCode.ToString().Trim()));
                                 return true;
                             }
 
@@ -674,10 +674,10 @@ namespace CryptoRegLib
 
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F1", objCrypto.Criptography(_strUserName, _intPasswordCode.ToString().Trim()));
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F2", objCrypto.Criptography(_strCompanyName, _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(Conversions.ToString(objCrypto.EncodeName(_strUserName, 0L)), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngSerialNumber.ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngRegistrationCode.ToString(), 1), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(ConvertToLetters(Conversions.ToString(EncodeStringToNumber(_strUserName, 0L))), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(ConvertToLetters(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(ConvertToLetters(" " + _lngSerialNumber.ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(ConvertToLetters(" " + _lngRegistrationCode.ToString()), _intPasswordCode.ToString().Trim()));
                                 return true;
                             }
 
@@ -706,10 +706,10 @@ namespace CryptoRegLib
 
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F1", objCrypto.Criptography(_strUserName, _intPasswordCode.ToString().Trim()));
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F2", objCrypto.Criptography(_strCompanyName, _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(Conversions.ToString(objCrypto.EncodeName(_strUserName, 0L)), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngSerialNumber.ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngRegistrationCode.ToString(), 1), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(ConvertToLetters(Conversions.ToString(EncodeStringToNumber(_strUserName, 0L))), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(ConvertToLetters(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(ConvertToLetters(" " + _lngSerialNumber.ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(ConvertToLetters(" " + _lngRegistrationCode.ToString()), _intPasswordCode.ToString().Trim()));
                                 return true;
                             }
 
@@ -834,10 +834,10 @@ namespace CryptoRegLib
 
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F1", objCrypto.Criptography(_strUserName, _intPasswordCode.ToString().Trim()));
                                 My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F2", objCrypto.Criptography(_strCompanyName, _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(Conversions.ToString(objCrypto.EncodeName(_strUserName, 0L)), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngSerialNumber.ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngRegistrationCode.ToString(), 1), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(ConvertToLetters(Conversions.ToString(EncodeStringToNumber(_strUserName, 0L))), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(ConvertToLetters(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(ConvertToLetters(" " + _lngSerialNumber.ToString()), _intPasswordCode.ToString().Trim()));
+                                My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(ConvertToLetters(" " + _lngRegistrationCode.ToString()), _intPasswordCode.ToString().Trim()));
                                 return true;
                             }
 
@@ -1144,7 +1144,7 @@ namespace CryptoRegLib
                         objValue = My.MyProject.Computer.Registry.GetValue(strRegistryKey, "F3", null);
                         if (Operators.ConditionalCompareObjectNotEqual(objValue, null, false))
                         {
-                            strValue = objCrypto.ConvertToNumberLetter(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim()), 2);
+                            strValue = ConvertToNumbers(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim()));
                             lngStoredRegisterCode = Conversions.ToLong("0" + strValue.Trim());
                             if (lngStoredRegisterCode != _lngRegisterCode)
                             {
@@ -1155,12 +1155,12 @@ namespace CryptoRegLib
                         objValue = My.MyProject.Computer.Registry.GetValue(strRegistryKey, "F4", null);
                         if (objValue == null)
                         {
-                            My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), DateAndTime.Now.Date, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString(), 1), _intPasswordCode.ToString().Trim()));
+                            My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(ConvertToLetters(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), DateAndTime.Now.Date, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString()), _intPasswordCode.ToString().Trim()));
                             _dteInstallationDate = DateAndTime.Now.Date;
                         }
                         else
                         {
-                            strValue = objCrypto.ConvertToNumberLetter(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim()), 2);
+                            strValue = ConvertToNumbers(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim()));
                             if (strValue.Length > 0)
                             {
                                 _dteInstallationDate = new DateTime(599266080000000000L).AddDays(Convert.ToInt32(strValue));
@@ -1174,7 +1174,7 @@ namespace CryptoRegLib
                         objValue = My.MyProject.Computer.Registry.GetValue(strRegistryKey, "F5", null);
                         if (Operators.ConditionalCompareObjectNotEqual(objValue, null, false))
                         {
-                            lngStoredSerialNumber = Conversions.ToLong("0" + objCrypto.ConvertToNumberLetter(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim()), 2).Trim());
+                            lngStoredSerialNumber = Conversions.ToLong("0" + ConvertToNumbers(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim())).Trim());
                         }
 
                         if (lngStoredSerialNumber != _lngSerialNumber)
@@ -1185,7 +1185,7 @@ namespace CryptoRegLib
                         objValue = My.MyProject.Computer.Registry.GetValue(strRegistryKey, "F6", null);
                         if (Operators.ConditionalCompareObjectNotEqual(objValue, null, false))
                         {
-                            strValue = objCrypto.ConvertToNumberLetter(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim()), 2);
+                            strValue = ConvertToNumbers(objCrypto.Criptography(Conversions.ToString(objValue), _intPasswordCode.ToString().Trim()));
                             lngStoredRegistrationCode = Conversions.ToLong("0" + strValue.Trim());
                         }
 
@@ -1311,10 +1311,10 @@ namespace CryptoRegLib
                                 {
                                     My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F1", objCrypto.Criptography(_strUserName, _intPasswordCode.ToString().Trim()));
                                     My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F2", objCrypto.Criptography(_strCompanyName, _intPasswordCode.ToString().Trim()));
-                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(Conversions.ToString(objCrypto.EncodeName(_strUserName, 0L)), 1), _intPasswordCode.ToString().Trim()));
-                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngSerialNumber.ToString(), 1), _intPasswordCode.ToString().Trim()));
-                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(objCrypto.ConvertToNumberLetter(" " + _lngRegistrationCode.ToString(), 1), _intPasswordCode.ToString().Trim()));
+                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F3", objCrypto.Criptography(ConvertToLetters(Conversions.ToString(EncodeStringToNumber(_strUserName, 0L))), _intPasswordCode.ToString().Trim()));
+                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F4", objCrypto.Criptography(ConvertToLetters(DateAndTime.DateDiff(DateInterval.Day, new DateTime(599266080000000000L), _dteInstallationDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1).ToString()), _intPasswordCode.ToString().Trim()));
+                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F5", objCrypto.Criptography(ConvertToLetters(" " + _lngSerialNumber.ToString()), _intPasswordCode.ToString().Trim()));
+                                    My.MyProject.Computer.Registry.SetValue(strRegistryKey, "F6", objCrypto.Criptography(ConvertToLetters(" " + _lngRegistrationCode.ToString()), _intPasswordCode.ToString().Trim()));
                                     _ = MessageBox.Show("The registration was successful!", "Registration", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                     return true;
                                 }
