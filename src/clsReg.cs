@@ -35,7 +35,7 @@ namespace CryptoRegLib
         private string _strRegSectionName;
         private string _strApplicationName;
 
-        public clsReg() : base()
+        public clsReg()
         {
             _dteInstallationDate = DateAndTime.Now.Date;
         }
@@ -44,8 +44,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object SetRegCode = _strSetRegCode;
-                return SetRegCode;
+                return _strSetRegCode;
             }
 
             set
@@ -58,8 +57,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object RegisterNow = _blnRegisterNow;
-                return RegisterNow;
+                return _blnRegisterNow;
             }
 
             set
@@ -72,8 +70,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object ApplicationName = _strApplicationName;
-                return ApplicationName;
+                return _strApplicationName;
             }
 
             set
@@ -157,8 +154,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object ModelName = _strModelName;
-                return ModelName;
+                return _strModelName;
             }
 
             set
@@ -171,8 +167,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object InstallationDate = _dteInstallationDate;
-                return InstallationDate;
+                return _dteInstallationDate;
             }
 
             set
@@ -184,8 +179,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object SerialNumber = _lngSerialNumber;
-                return SerialNumber;
+                return _lngSerialNumber;
             }
 
             set
@@ -198,8 +192,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object MaxAttempt = _intMaxAttempt;
-                return MaxAttempt;
+                return _intMaxAttempt;
             }
 
             set
@@ -212,8 +205,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object ProtectionType = _intProtectionType;
-                return ProtectionType;
+                return _intProtectionType;
             }
 
             set
@@ -226,8 +218,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object Protectionvalue = _strProtectionValue;
-                return Protectionvalue;
+                return _strProtectionValue;
             }
 
             set
@@ -240,8 +231,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object LinkRegistration = _strLinkRegistration;
-                return LinkRegistration;
+                return _strLinkRegistration;
             }
 
             set
@@ -254,8 +244,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object Pathname = _strPathName;
-                return Pathname;
+                return _strPathName;
             }
 
             set
@@ -269,8 +258,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object UserName = _strUserName;
-                return UserName;
+                return _strUserName;
             }
 
             set
@@ -287,8 +275,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object RegisterCode = _lngRegisterCode;
-                return RegisterCode;
+                return _lngRegisterCode;
             }
 
             set
@@ -300,8 +287,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object CompanyName = _strCompanyName;
-                return CompanyName;
+                return _strCompanyName;
             }
 
             set
@@ -314,8 +300,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object RegAppName = _strRegAppName;
-                return RegAppName;
+                return _strRegAppName;
             }
 
             set
@@ -328,8 +313,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object RegSectionName = _strRegSectionName;
-                return RegSectionName;
+                return _strRegSectionName;
             }
 
             set
@@ -342,8 +326,7 @@ namespace CryptoRegLib
         {
             get
             {
-                object Passwordcode = _intPasswordCode;
-                return Passwordcode;
+                return _intPasswordCode;
             }
 
             set
@@ -357,8 +340,7 @@ namespace CryptoRegLib
             get
             {
                 _lngRegistrationCode = GetRegistrationCode();
-                object RegistrationCode = _lngRegistrationCode;
-                return RegistrationCode;
+                return _lngRegistrationCode;
             }
 
             set
